@@ -8,10 +8,10 @@ namespace SimplifiedWeatherApp.Views
 {
     public partial class CurrentWeatherPage : ContentPage
     {
-        public CurrentWeatherPage()
-        {
-            InitializeComponent();
-        }
+        private Image bgImg, iconImg, iconOneImg, iconTwoImg, iconThreeImg, iconFourImg, iconFiveImg;
+        private Label descriptionTxt, cityTxt, dateTxt, temperatureTxt, humidityTxt, windTxt, pressureTxt, cloudinessTxt;
+        private Label dayOneTxt, dateOneTxt, tempOneTxt, dayTwoTxt, dateTwoTxt, tempTwoTxt, dayThreeTxt, dateThreeTxt, tempThreeTxt;
+        private Label dayFourTxt, dateFourTxt, tempFourTxt, dayFiveTxt, dateFiveTxt, tempFiveTxt;
 
         private void InitializeComponent()
         {

@@ -149,6 +149,7 @@ namespace SimplifiedWeatherApp.Views
                             newWeather.Add(sameDayWeather[index - 1]);
                         }
                     }
+                    newWeather.Add(sameDayWeather[index - 1]);
 
                     dayOneTxt.Text = DateTime.Parse(newWeather[0].dt_txt).ToString("dddd");
                     dateOneTxt.Text = DateTime.Parse(newWeather[0].dt_txt).ToString("dd MMM");

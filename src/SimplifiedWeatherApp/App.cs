@@ -1,0 +1,13 @@
+using SimplifiedWeatherApp.Views;
+using Xamarin.Forms;
+
+namespace SimplifiedWeatherApp
+{
+    public class App : Application
+    {
+        public App()
+        {
+            MainPage = new CurrentWeatherPage();
+        }
+    }
+}
