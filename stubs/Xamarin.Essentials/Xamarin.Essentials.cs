@@ -11,11 +11,6 @@ namespace Xamarin.Essentials
 {
     public enum GeolocationAccuracy
     {
-        Default,
-        Lowest,
-        Low,
-        Medium,
-        High,
         Best
     }
 
@@ -23,10 +18,7 @@ namespace Xamarin.Essentials
     {
         public GeolocationRequest(GeolocationAccuracy accuracy)
         {
-            DesiredAccuracy = accuracy;
         }
-
-        public GeolocationAccuracy DesiredAccuracy { get; }
     }
 
     public class Location

@@ -27,15 +27,15 @@ namespace Xamarin.Forms
 
     public class View
     {
-        internal int Row, RowSpan = 1, Column;
+        internal int Row, RowSpan, Column;
 
         public LayoutOptions HorizontalOptions { get; set; }
         public LayoutOptions VerticalOptions { get; set; }
         public Thickness Margin { get; set; }
         public Color BackgroundColor { get; set; }
-        public double Opacity { get; set; } = 1;
-        public double WidthRequest { get; set; } = -1;
-        public double HeightRequest { get; set; } = -1;
+        public double Opacity { get; set; }
+        public double WidthRequest { get; set; }
+        public double HeightRequest { get; set; }
     }
 
     public class Layout<T> : View where T : View
@@ -57,7 +57,7 @@ namespace Xamarin.Forms
 
     public class StackLayout : Layout<View>
     {
-        public double Spacing { get; set; } = 6;
+        public double Spacing { get; set; }
         public StackOrientation Orientation { get; set; }
     }
 
@@ -120,9 +120,7 @@ namespace Xamarin.Forms
 
     public enum LayoutAlignment
     {
-        Start,
         Center,
-        End,
         Fill
     }
 
@@ -159,9 +157,7 @@ namespace Xamarin.Forms
 
     public enum Aspect
     {
-        AspectFit,
-        AspectFill,
-        Fill
+        AspectFill
     }
 
     public enum StackOrientation
@@ -170,12 +166,10 @@ namespace Xamarin.Forms
         Horizontal
     }
 
-    [Flags]
     public enum FontAttributes
     {
-        None = 0,
-        Bold = 1,
-        Italic = 2
+        None,
+        Bold
     }
 
     public abstract class ImageSource
@@ -200,8 +194,7 @@ namespace Xamarin.Forms.Xaml
 {
     public enum XamlCompilationOptions
     {
-        Skip = 1,
-        Compile = 2
+        Compile
     }
 
     public sealed class XamlCompilationAttribute : Attribute
