@@ -41,7 +41,8 @@ namespace ConsoleHost
         }
     }
 
-    // Runs posted work on the thread that calls RunUntilDone, and counts the async void methods still running.
+    // Runs posted work on the thread that calls RunUntilDone, and counts the async void methods still running; what they
+    // post as they end runs too, so that an exception that escapes one of them ends the program as it ends the app.
     class UiThreadContext : SynchronizationContext
     {
         readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
@@ -64,6 +65,10 @@ namespace ConsoleHost
             while (Volatile.Read(ref running) > 0)
             {
                 work.Take()();
+            }
+            while (work.TryTake(out var rest))
+            {
+                rest();
             }
         }
     }

@@ -18,17 +18,18 @@ namespace OpenWeatherMap
         {
             public string Name, Description, Icon;
             public double Temp, Wind;
-            public int Humidity, Pressure, Clouds;
+            public int Humidity, Pressure, Clouds, UtcOffset;
         }
 
         static readonly City[] cities =
         {
-            new City { Name = "London", Description = "light rain", Icon = "10d", Temp = 11.2, Humidity = 81, Pressure = 1009, Wind = 4.6, Clouds = 75 },
-            new City { Name = "Paris", Description = "scattered clouds", Icon = "03d", Temp = 17.4, Humidity = 62, Pressure = 1016, Wind = 3.1, Clouds = 40 },
-            new City { Name = "Berlin", Description = "overcast clouds", Icon = "04d", Temp = 8.6, Humidity = 70, Pressure = 1021, Wind = 5.7, Clouds = 90 },
-            new City { Name = "New York", Description = "clear sky", Icon = "01d", Temp = 21.3, Humidity = 55, Pressure = 1018, Wind = 3.9, Clouds = 0 },
-            new City { Name = "Tokyo", Description = "mist", Icon = "50d", Temp = 14.8, Humidity = 93, Pressure = 1012, Wind = 1.5, Clouds = 60 },
-            new City { Name = "Sydney", Description = "thunderstorm", Icon = "11d", Temp = 23.7, Humidity = 77, Pressure = 1004, Wind = 7.2, Clouds = 100 }
+            new City { Name = "London", Description = "light rain", Icon = "10d", Temp = 11.2, Humidity = 81, Pressure = 1009, Wind = 4.6, Clouds = 75, UtcOffset = 0 },
+            new City { Name = "Paris", Description = "scattered clouds", Icon = "03d", Temp = 17.4, Humidity = 62, Pressure = 1016, Wind = 3.1, Clouds = 40, UtcOffset = 1 },
+            new City { Name = "Berlin", Description = "overcast clouds", Icon = "04d", Temp = 8.6, Humidity = 70, Pressure = 1021, Wind = 5.7, Clouds = 90, UtcOffset = 1 },
+            new City { Name = "New York", Description = "clear sky", Icon = "01d", Temp = 21.3, Humidity = 55, Pressure = 1018, Wind = 3.9, Clouds = 0, UtcOffset = -5 },
+            new City { Name = "Tokyo", Description = "mist", Icon = "50d", Temp = 14.8, Humidity = 93, Pressure = 1012, Wind = 1.5, Clouds = 60, UtcOffset = 9 },
+            new City { Name = "Sydney", Description = "thunderstorm", Icon = "11d", Temp = 23.7, Humidity = 77, Pressure = 1004, Wind = 7.2, Clouds = 100, UtcOffset = 11 },
+            new City { Name = "Los Angeles", Description = "clear sky", Icon = "01d", Temp = 19.5, Humidity = 45, Pressure = 1019, Wind = 2.4, Clouds = 0, UtcOffset = -8 }
         };
 
         public static void Main(string[] args)
@@ -62,8 +63,8 @@ namespace OpenWeatherMap
 
         static object Forecast(City city, DateTime time)
         {
-            // coolest near 03:00, warmest near 15:00, and a little different from one day to the next
-            var temp = Math.Round(city.Temp + 4 * Math.Cos((time.Hour - 15) * Math.PI / 12) + Math.Sin(time.DayOfYear), 2);
+            // coolest near 03:00 and warmest near 15:00 the city's time, and a little different from one day to the next
+            var temp = Math.Round(city.Temp + 4 * Math.Cos((time.AddHours(city.UtcOffset).Hour - 15) * Math.PI / 12) + Math.Sin(time.DayOfYear), 2);
             return new
             {
                 dt_txt = time.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),

@@ -66,7 +66,8 @@ namespace Xamarin.Essentials
             new Placemark { Locality = "Berlin", CountryName = "Germany", Location = new Location(52.5200, 13.4050) },
             new Placemark { Locality = "New York", CountryName = "United States", Location = new Location(40.7128, -74.0060) },
             new Placemark { Locality = "Tokyo", CountryName = "Japan", Location = new Location(35.6762, 139.6503) },
-            new Placemark { Locality = "Sydney", CountryName = "Australia", Location = new Location(-33.8688, 151.2093) }
+            new Placemark { Locality = "Sydney", CountryName = "Australia", Location = new Location(-33.8688, 151.2093) },
+            new Placemark { Locality = "Los Angeles", CountryName = "United States", Location = new Location(34.0522, -118.2437) }
         };
 
         public static Task<IEnumerable<Placemark>> GetPlacemarksAsync(Location location)

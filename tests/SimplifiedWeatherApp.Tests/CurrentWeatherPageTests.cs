@@ -60,18 +60,27 @@ namespace SimplifiedWeatherApp.Tests
             Assert.Empty(screen.Intersect(Placeholders));
         }
 
-        [Fact]
-        public void ForecastShowsFiveDaysFromToday()
+        [Theory]
+        [InlineData(NearParis, "w03d", false)]
+        [InlineData("34.05,-118.24", "w01d", false)] // Los Angeles: each day's first slot, 00:00 UTC, is its warmest
+        [InlineData(NearParis, "w03d", true)] // the phone's day is not yet, or no longer, the forecast's UTC day
+        public void ForecastShowsFiveDaysFromToday(string position, string icon, bool otherDay)
         {
-            var screen = RunHost(NearParis);
+            var zone = Environment.GetEnvironmentVariable("TZ");
+            // Etc/GMT+12 is UTC-12 and Etc/GMT-14 is UTC+14
+            Environment.SetEnvironmentVariable("TZ", otherDay ? (DateTime.UtcNow.Hour < 12 ? "Etc/GMT+12" : "Etc/GMT-14") : zone);
+            TimeZoneInfo.ClearCachedData();
+            var screen = RunHost(position);
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
 
             var forecast = screen.Skip(screen.Length - 25).ToArray();
             for (int day = 0; day < 5; day++)
             {
-                var date = DateTime.Today.AddDays(day);
+                var date = DateTime.UtcNow.Date.AddDays(day);
                 Assert.Equal(date.ToString("dddd"), forecast[day * 5]);
                 Assert.Equal(date.ToString("dd MMM"), forecast[day * 5 + 1]);
-                Assert.Equal("w03d", forecast[day * 5 + 2]);
+                Assert.Equal(icon, forecast[day * 5 + 2]);
                 Assert.Matches(@"^-?\d+$", forecast[day * 5 + 3]);
             }
         }

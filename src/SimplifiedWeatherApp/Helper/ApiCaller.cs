@@ -1,3 +1,4 @@
+using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -20,7 +21,7 @@ namespace SimplifiedWeatherApp.Helper
                 var response = await client.GetAsync(url);
                 return new ApiResponse { Successful = response.IsSuccessStatusCode, Response = await response.Content.ReadAsStringAsync() };
             }
-            catch (HttpRequestException)
+            catch (Exception ex) when (ex is HttpRequestException || ex is TaskCanceledException)
             {
                 return new ApiResponse { Successful = false };
             }

@@ -59,21 +59,28 @@ namespace SimplifiedWeatherApp.Views
 
         async void GetPexelInfo(WeatherInfo weatherInfo)
         {
-            var pexelsClient = new PexelsClient("YOUR_PEXELS_API_KEY");
-            var photoResults = await pexelsClient.SearchPhotosAsync(weatherInfo.weather[0].description.ToUpper(), "", 1, 15); ;
-
-            if (photoResults != null)
+            try
             {
-                if (photoResults.photos.Count > 0)
+                var pexelsClient = new PexelsClient("YOUR_PEXELS_API_KEY");
+                var photoResults = await pexelsClient.SearchPhotosAsync(weatherInfo.weather[0].description.ToUpper(), "", 1, 15); ;
+
+                if (photoResults != null)
                 {
-                    var rnd = new Random();
-                    bgImg.Source = ImageSource.FromUri(new Uri(photoResults.photos[rnd.Next(0, photoResults.photos.Count)].source.medium));
+                    if (photoResults.photos.Count > 0)
+                    {
+                        var rnd = new Random();
+                        bgImg.Source = ImageSource.FromUri(new Uri(photoResults.photos[rnd.Next(0, photoResults.photos.Count)].source.medium));
                       
+                    }
+                }
+                else
+                {
+                    await DisplayAlert("Background picture Info", "No background picture found", "OK");
                 }
             }
-            else
+            catch (Exception ex)
             {
-                await DisplayAlert("Background picture Info", "No background picture found", "OK");
+                await DisplayAlert("Background picture Info", ex.Message, "OK");
             }
         }
 
@@ -124,8 +131,8 @@ namespace SimplifiedWeatherApp.Views
                     var forecastInfo = JsonConvert.DeserializeObject<ForecastInfo>(response.Response);
 
                     List<List> newWeather = new List<List>();
-                    int currentDay = DateTime.Now.Day;
-                    int max = -1000;
+                    int currentDay = DateTime.Parse(forecastInfo.list[0].dt_txt).Day;
+                    double max = -1000;
                     int index = 0;
                     List<List> sameDayWeather = new List<List>();
 
@@ -137,7 +144,7 @@ namespace SimplifiedWeatherApp.Views
                         {
                             if (max < weather.main.temp)
                             {
-                                max = (int)weather.main.temp;
+                                max = weather.main.temp;
                                 sameDayWeather.Add(weather);
                                 index++;
                             }
@@ -145,8 +152,10 @@ namespace SimplifiedWeatherApp.Views
                         else
                         {
                             currentDay = sortedDateTime.Day;
-                            max = (int)weather.main.temp;
+                            max = weather.main.temp;
                             newWeather.Add(sameDayWeather[index - 1]);
+                            sameDayWeather.Add(weather);
+                            index++;
                         }
                     }
                     newWeather.Add(sameDayWeather[index - 1]);
