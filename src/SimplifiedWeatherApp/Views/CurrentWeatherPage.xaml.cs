@@ -39,9 +39,9 @@ namespace SimplifiedWeatherApp.Views
                     GetWeatherInfo();
                 }
             }
-            catch (Exception fnsEx)
+            catch (Exception ex)
             {
-                System.Console.WriteLine(fnsEx.StackTrace);
+                System.Console.WriteLine(ex.StackTrace);
             }
         }
 
@@ -62,7 +62,7 @@ namespace SimplifiedWeatherApp.Views
             try
             {
                 var pexelsClient = new PexelsClient("YOUR_PEXELS_API_KEY");
-                var photoResults = await pexelsClient.SearchPhotosAsync(weatherInfo.weather[0].description.ToUpper(), "", 1, 15); ;
+                var photoResults = await pexelsClient.SearchPhotosAsync(weatherInfo.weather[0].description.ToUpper(), "", 1, 15);
 
                 if (photoResults != null)
                 {
@@ -102,8 +102,7 @@ namespace SimplifiedWeatherApp.Views
                     windTxt.Text = $"{weatherInfo.wind.speed.ToString()} m/s";
                     cloudinessTxt.Text = $"{weatherInfo.clouds.all.ToString()}%";
 
-                    DateTime sortedDateTime = DateTime.Now;
-                    dateTxt.Text = sortedDateTime.ToString("dddd, MMM dd").ToUpper();
+                    dateTxt.Text = DateTime.Now.ToString("dddd, MMM dd").ToUpper();
                     GetForecast();
                     GetPexelInfo(weatherInfo);
 
@@ -138,9 +137,9 @@ namespace SimplifiedWeatherApp.Views
 
                     foreach (var weather in forecastInfo.list)
                     {
-                        DateTime sortedDateTime =  DateTime.Parse(weather.dt_txt);
+                        DateTime forecastDateTime = DateTime.Parse(weather.dt_txt);
 
-                        if (sortedDateTime.Day == currentDay)
+                        if (forecastDateTime.Day == currentDay)
                         {
                             if (max < weather.main.temp)
                             {
@@ -151,7 +150,7 @@ namespace SimplifiedWeatherApp.Views
                         }
                         else
                         {
-                            currentDay = sortedDateTime.Day;
+                            currentDay = forecastDateTime.Day;
                             max = weather.main.temp;
                             newWeather.Add(sameDayWeather[index - 1]);
                             sameDayWeather.Add(weather);
