@@ -1,7 +1,3 @@
-using Newtonsoft.Json;
-using SimplifiedWeatherApp.Models;
-using PexelsDotNetSDK.Api;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace SimplifiedWeatherApp.Views
