@@ -1,11 +1,10 @@
 using System;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using SimplifiedWeatherApp.Helper;
 using Xunit;
@@ -103,7 +102,7 @@ namespace SimplifiedWeatherApp.Tests
         }
 
         [Fact]
-        public async System.Threading.Tasks.Task UnreachableServerIsNotSuccessful()
+        public async Task UnreachableServerIsNotSuccessful()
         {
             var response = await ApiCaller.Get("http://127.0.0.1:9/data/2.5/weather?q=Paris");
 
